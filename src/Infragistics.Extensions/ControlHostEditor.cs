@@ -311,9 +311,7 @@ namespace Infragistics.Windows.Samples
 
         private void OnFocusSiteGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            IInputElement newFocus = e.NewFocus as IInputElement;
-
-            if (newFocus == _focusSite)
+            if (e.NewFocus == _focusSite)
             {
                 FocusNavigationDirection direction = Keyboard.IsKeyDown(Key.Tab) && Keyboard.Modifiers == ModifierKeys.Shift
                     ? FocusNavigationDirection.Last
